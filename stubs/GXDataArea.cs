@@ -273,13 +273,9 @@ namespace GeneXus.Http {
 
    public class GxWebStd
    {
+      // The grids' answers are JSON unless a content type is given.
       public static void set_html_headers( GxContext context, int status, string statusDescription, string contentType )
       {
-         if ( status > 0 )
-         {
-            context.HttpContext.Response.StatusCode = status ;
-            context.HttpContext.Response.StatusDescription = statusDescription ;
-         }
          context.HttpContext.Response.ContentType = contentType.Length > 0 ? contentType : "application/json" ;
       }
 
