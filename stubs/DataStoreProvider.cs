@@ -31,6 +31,7 @@ namespace GeneXus.Data.NTier {
    {
       GxContext context ;
       DataStoreHelperBase helper ;
+      CursorDef[] defs ;
       Object[][] buffers ;
       Dictionary<int, IDataReader> readers = new Dictionary<int, IDataReader>( ) ;
       Dictionary<int, int> status = new Dictionary<int, int>( ) ;
@@ -40,6 +41,7 @@ namespace GeneXus.Data.NTier {
       {
          this.context = context ;
          this.helper = helper ;
+         defs = helper.getCursors( ) ;
          this.buffers = buffers ;
       }
 
@@ -47,7 +49,6 @@ namespace GeneXus.Data.NTier {
       public void execute( int cursor, Object[] parms )
       {
          close( cursor) ;
-         CursorDef[] defs = helper.getCursors( ) ;
          int i = Array.FindIndex( defs, def => def.Id == cursor) ;
          NpgsqlCommand command = new NpgsqlCommand( defs[i].Sql, context.GetConnection( )) ;
          for ( int p = 0 ; p < defs[i].Parms.Length ; p++ )
