@@ -54,7 +54,7 @@ namespace GeneXus.Programs {
          nGXsfl_45_idx = 0;
          while ( nGXsfl_45_idx < nBlankRcdUsr68 )
          {
-            nGXsfl_45_idx = (int)(nGXsfl_45_idx+1);
+            nGXsfl_45_idx = nGXsfl_45_idx+1;
             sGXsfl_45_idx = StringUtil.PadL( StringUtil.LTrimStr( (decimal)(nGXsfl_45_idx), 4, 0), 4, "0");
             SubsflControlProps_4568( ) ;
             InitAll1W68( ) ;
@@ -65,7 +65,7 @@ namespace GeneXus.Programs {
             nGXsfl_72_idx = 0;
             while ( nGXsfl_72_idx < nBlankRcdUsr69 )
             {
-               nGXsfl_72_idx = (int)(nGXsfl_72_idx+1);
+               nGXsfl_72_idx = nGXsfl_72_idx+1;
                sGXsfl_72_idx = StringUtil.PadL( StringUtil.LTrimStr( (decimal)(nGXsfl_72_idx), 4, 0), 4, "0")+sGXsfl_45_idx;
                SubsflControlProps_7269( ) ;
                InitAll1W69( ) ;
