@@ -179,7 +179,6 @@ namespace GeneXus.Programs {
          Z921PHDsc = "";
          Z923PHOrientac = "";
          Z926PHCab = "";
-         GXCCtl = "";
          sGXsfl_45_idx = "0001";
          sGXsfl_72_idx = "00010001";
          Form = new GXWebForm( ) ;
@@ -211,7 +210,7 @@ namespace GeneXus.Programs {
       private int subGrid1_Allowcollapsing, subGrid1_Borderwidth, subGrid1_Backcolorstyle, subGrid2_Allowcollapsing, subGrid2_Allowselection, subGrid2_Backcolorstyle ;
       private decimal A924PHAltFilas, Z924PHAltFilas ;
       private bool n921PHDsc, n922PHCategori, n923PHOrientac, n924PHAltFilas, n926PHCab, n927PHCont, n928PHAnchoCol, n29ConDesc, bGXsfl_45_Refreshing, bGXsfl_72_Refreshing ;
-      private string GXKey, GXEncryptionTmp, Gx_mode, gxfirstwebparm, GXCCtl, sGXsfl_45_idx, sGXsfl_72_idx ;
+      private string GXKey, GXEncryptionTmp, Gx_mode, gxfirstwebparm, sGXsfl_45_idx, sGXsfl_72_idx ;
       private string A921PHDsc, Z921PHDsc, A923PHOrientac, Z923PHOrientac, A926PHCab, Z926PHCab, A29ConDesc ;
       private string bttBtn_first_Internalname, bttBtn_previous_Internalname, bttBtn_next_Internalname, bttBtn_last_Internalname, bttBtn_select_Internalname, bttBtn_get_Internalname ;
       private string bttBtn_enter_Internalname, bttBtn_check_Internalname, bttBtn_cancel_Internalname, bttBtn_delete_Internalname, bttBtn_help_Internalname ;
