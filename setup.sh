@@ -6,7 +6,7 @@ if ! command -v mono >/dev/null || ! command -v fastcgi-mono-server4 >/dev/null 
   apt-get update -q
   DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-devel mono-fastcgi-server4 nginx-light postgresql-15
 fi
-pg_ctlcluster 15 main start 2>/dev/null || pg_ctlcluster 15 main status >/dev/null
+pg_ctlcluster 15 main start 2>/dev/null || pg_isready -q
 su postgres -c "psql -qtc \"SELECT 1 FROM pg_roles WHERE rolname = 'tphdef'\"" | grep -q 1 ||
   su postgres -c "psql -qc \"CREATE ROLE tphdef LOGIN PASSWORD 'tphdef'\" && createdb -O tphdef tphdef"
 PGPASSWORD=tphdef psql -q -h localhost -U tphdef tphdef -f schema.sql
